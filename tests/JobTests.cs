@@ -20,22 +20,22 @@ public class JobTests
     public void PlayerMovesAtRunSpeedClampsAFasterBodyAndFacesItsInput()
     {
         var scene = new Scene();
-        var position = scene.player.transform;
+        var body = scene.player.transform;
         Run(scene, 50, 1);
-        Assert.Equal(3, position.position.x, 3);
-        Assert.Equal(1, position.localScale.x);
+        Assert.Equal(3, body.position.x, 3);
+        Assert.Equal(1, body.localScale.x);
 
-        var before = position.position;
+        var before = body.position;
         Run(scene, 1, 1, 1);
-        Assert.Equal(3 * MathF.Sqrt(2) * Scene.Step, Vector3.Distance(before, position.position), 4);
+        Assert.Equal(3 * MathF.Sqrt(2) * Scene.Step, Vector3.Distance(before, body.position), 4);
 
         // Faster than 3, so this step only clamps: it keeps going up and right, but faces left.
-        before = position.position;
+        before = body.position;
         Run(scene, 1, -1);
-        Assert.Equal(3 / MathF.Sqrt(2) * Scene.Step, position.position.x - before.x, 4);
-        Assert.Equal(-1, position.localScale.x);
+        Assert.Equal(3 / MathF.Sqrt(2) * Scene.Step, body.position.x - before.x, 4);
+        Assert.Equal(-1, body.localScale.x);
         Run(scene, 1);
-        Assert.Equal(-1, position.localScale.x);
+        Assert.Equal(-1, body.localScale.x);
     }
 
     [Fact]
