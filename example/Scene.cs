@@ -85,11 +85,11 @@ public class Scene
         Input.escapeDown = escape;
         Time.deltaTime = Step;
 
-        foreach (var o in _objects.ToList())
+        foreach (var o in _objects)
         {
             o.SendMessage("Update");
         }
-        foreach (var o in _objects.ToList())
+        foreach (var o in _objects)
         {
             o.SendMessage("FixedUpdate");
         }

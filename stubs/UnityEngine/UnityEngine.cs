@@ -56,7 +56,7 @@ public class GameObject : Object
     /// </summary>
     public void SendMessage(string methodName, object value = null)
     {
-        foreach (var component in _components.ToArray())
+        foreach (var component in _components)
         {
             var method = component.GetType().GetMethod(methodName,
                 BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
