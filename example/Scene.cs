@@ -114,6 +114,7 @@ public class Scene
             if (!near && _touching.Remove(enemy))
             {
                 player.SendMessage("OnCollisionExit2D", new Collision2D { gameObject = enemy });
+                player.SendMessage("OnTriggerExit2D", enemy.GetComponent<Collider2D>());
             }
             if (near)
             {

@@ -19,7 +19,7 @@ public class CharacterController : MonoBehaviour
     private int _evolutionPoints;
     private int _maxEvolutionPoints;
 
-    private bool _hit;
+    private int _hits;
     private float _contactTime;
     private bool _tier2;
     private bool _tier3;
@@ -84,7 +84,7 @@ public class CharacterController : MonoBehaviour
         }
 
         //deal damage while enemy is on colliding.
-        if (_hit)
+        if (_hits > 0)
         {
             // Contact damage repeats every full second of touching, on top of the 10 dealt on
             // first contact.
@@ -165,9 +165,10 @@ public class CharacterController : MonoBehaviour
                 }
             }
 
-            // After Destroy, the reference compares equal to null, so a second Eat does nothing
-            // until a new enemy enters the trigger.
+            // Destroy takes effect only at the end of the frame, so the target is dropped at once and
+            // a second Eat does nothing until an enemy is in the trigger again.
             Destroy(_target);
+            _target = null;
         }
     }
 
@@ -178,17 +179,25 @@ public class CharacterController : MonoBehaviour
         // for the food system when the enemy has effectively taken over. anything that goes into trigger is considered as food.
         if (collision.gameObject.tag == "Enemy")
         {
-            // Keeps the last enemy seen; it is never cleared when the enemy leaves the trigger.
+            // Keeps the last enemy seen until it leaves the trigger.
             _target = collision.gameObject;
         }
         
+    }
+
+    private void OnTriggerExit2D(Collider2D collision)
+    {
+        if (collision.gameObject == _target)
+        {
+            _target = null;
+        }
     }
     private void OnCollisionEnter2D(Collision2D collision)
     {
         if (collision.gameObject.tag == "Enemy")
         {
             TakeDamage(10);
-            _hit = true;
+            _hits++;
         }
     }
 
@@ -196,7 +205,7 @@ public class CharacterController : MonoBehaviour
     {
         if (collision.gameObject.tag == "Enemy")
         {
-            _hit = false;
+            _hits--;
         }
     }
 }

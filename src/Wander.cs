@@ -21,8 +21,8 @@ public class Wander : MonoBehaviour
     Vector3 WanderBehaviour()
     {
         Vector3 randPoint = Random.insideUnitSphere * radius;
-        // Zeroes y, so the offset lies only along x and z.
-        randPoint.y = 0;
+        // Zeroes z, so the offset lies in the game's x and y plane.
+        randPoint.z = 0;
         randPoint += ai.position;
 
         return randPoint;

@@ -49,6 +49,15 @@ public class JobTests
         Assert.Equal(80, scene.health.value);
         Run(scene, 600);
         Assert.Equal(0, scene.health.value);
+
+        // Of two enemies touching, one leaves: the other still hurts.
+        scene = new Scene();
+        var leaver = scene.Enemy("leaver", new Vector3(0, 0, 0));
+        scene.Enemy("stayer", new Vector3(0, 0, 0));
+        Run(scene, 1);
+        leaver.transform.position = new Vector3(50, 50, 0);
+        Run(scene, 55);
+        Assert.Equal(70, scene.health.value);
     }
 
     [Fact]
@@ -62,6 +71,15 @@ public class JobTests
         Assert.Equal(100, scene.health.value);
         Assert.Equal(1, scene.evolution.value);
         Assert.EndsWith("food eaten", scene.State());
+
+        // An enemy that has left the trigger is out of reach.
+        var passer = scene.Enemy("passer", new Vector3(0, 0, 0));
+        Run(scene, 1);
+        passer.transform.position = new Vector3(50, 50, 0);
+        Run(scene, 1);
+        Run(scene, 3, click: true);
+        Assert.True(passer != null);
+        Assert.Equal(1, scene.evolution.value);
     }
 
     [Fact]
@@ -135,25 +153,27 @@ public class JobTests
     }
 
     [Fact]
-    public void WanderHeadsForRandomPointsWithinTwentyOnItsOwnLevel()
+    public void WanderHeadsForRandomPointsWithinTwentyInItsPlane()
     {
         var scene = new Scene();
         var agent = scene.wander.GetComponent<IAstarAI>();
         var start = agent.position;
         var last = agent.destination;
         int targets = 0;
+        bool upOrDown = false;
         for (int i = 0; i < 1000; i++)
         {
             Run(scene, 1);
             if (Vector3.Distance(agent.destination, last) > 0)
             {
                 var offset = agent.destination - agent.position;
-                Assert.True(offset.magnitude <= 20 && offset.y == 0);
+                Assert.True(offset.magnitude <= 20 && offset.z == 0);
+                upOrDown |= offset.y != 0;
                 last = agent.destination;
                 targets++;
             }
         }
-        Assert.True(targets > 1);
+        Assert.True(targets > 1 && upOrDown);
         Assert.NotEqual(start.x, agent.position.x);
     }
 }
